@@ -48,8 +48,10 @@ public class PluginTests
     [Fact]
     public void CredentialsAloneLeaveTheMapItsOwnSettings()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("nl-NL");
         Map map = Start("CredentialsProvider=abc123");
+        CultureInfo.CurrentCulture = culture;
         Map newMap = new Map();
 
         Assert.All(new[] { map.NavigationVisibility, map.CopyrightVisibility, map.LogoVisibility, map.ScaleVisibility }, v => Assert.Equal(Visibility.Visible, v));
@@ -69,12 +71,13 @@ public class PluginTests
     [Fact]
     public void ModeNamesChooseTheMapModeAndOtherNamesLeaveIt()
     {
-        Assert.IsType<RoadMode>(Start("CredentialsProvider=k,Mode=Road").Mode);
         Assert.True(Assert.IsType<AerialMode>(Start("CredentialsProvider=k,Mode=AerialWithRoad").Mode).Labels);
 
         MainPage page = StartPage("CredentialsProvider=k,Mode=Aerial");
         page.Mode = "Satellite";
         Assert.False(Assert.IsType<AerialMode>(WebPage.MapOf(page).Mode).Labels);
+        page.Mode = "Road";
+        Assert.IsType<RoadMode>(WebPage.MapOf(page).Mode);
     }
 
     [Fact]
@@ -82,7 +85,8 @@ public class PluginTests
     {
         MainPage page = StartPage("CredentialsProvider=k,StartLocation=10_20");
         page.StartLocation = "30.5";
-        Assert.Equal((10, 20), (WebPage.MapOf(page).Center.Latitude, WebPage.MapOf(page).Center.Longitude));
+        Location centre = WebPage.MapOf(page).Center;
+        Assert.Equal((10, 20), (centre.Latitude, centre.Longitude));
 
         Assert.Contains("The input string 'abc' was not in a correct format.", FailedStart("CredentialsProvider=k,StartLocation=abc_1"));
     }
