@@ -31,7 +31,7 @@ namespace pluginBingMap
             mainPage.CopyrightVisibility = ((e.InitParams.ContainsKey("CopyrightVisibility")) ? Convert.ToBoolean(e.InitParams["CopyrightVisibility"]) : true);
             mainPage.LogoVisibility = ((e.InitParams.ContainsKey("LogoVisibility")) ? Convert.ToBoolean(e.InitParams["LogoVisibility"]) : true);
             mainPage.ScaleVisibility = ((e.InitParams.ContainsKey("ScaleVisibility")) ? Convert.ToBoolean(e.InitParams["ScaleVisibility"]) : true);
-            mainPage.ZoomLevel = ((e.InitParams.ContainsKey("ZoomLevel")) ? Convert.ToDouble(e.InitParams["ZoomLevel"]) : 0);
+            mainPage.ZoomLevel = ((e.InitParams.ContainsKey("ZoomLevel")) ? Convert.ToDouble(e.InitParams["ZoomLevel"], new System.Globalization.CultureInfo("en-US")) : 0);
             mainPage.Mode = ((e.InitParams.ContainsKey("Mode")) ? e.InitParams["Mode"] : string.Empty);
             mainPage.StartLocation = ((e.InitParams.ContainsKey("StartLocation")) ? e.InitParams["StartLocation"] : string.Empty);
             mainPage.Culture = ((e.InitParams.ContainsKey("Culture")) ? e.InitParams["Culture"] : string.Empty);
