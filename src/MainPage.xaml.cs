@@ -148,7 +148,7 @@ namespace pluginBingMap
                     // empty default, leaves the centre unchanged.
                     if (this.startLocation.Contains("_"))
                     {
-                        char separator = Convert.ToChar("_");
+                        char separator = '_';
                         string startLatitude = this.startLocation.Substring(0, this.startLocation.IndexOf(separator));
                         string startLongitude = this.startLocation.Substring(this.startLocation.IndexOf(separator) + 1, this.startLocation.Length - this.startLocation.IndexOf(separator) - 1);
 
@@ -239,7 +239,7 @@ namespace pluginBingMap
                     // underscore adds no marker.
                     if (mainPushpin.Contains("_"))
                     {
-                        char separator = Convert.ToChar("_");
+                        char separator = '_';
 
                         string latitudeString = this.mainPushpin.Substring(0, this.mainPushpin.IndexOf(separator));
                         string longitudeString = this.mainPushpin.Substring(this.mainPushpin.IndexOf(separator) + 1, this.mainPushpin.Length - this.mainPushpin.IndexOf(separator) - 1);
