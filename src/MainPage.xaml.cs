@@ -249,10 +249,10 @@ namespace pluginBingMap
 
                         // Each non-empty assignment adds a new marker; markers added earlier are
                         // never removed.
-                        Pushpin mainPushpin = new Pushpin();
-                        mainPushpin.Location = new Microsoft.Maps.MapControl.Location(latitude, longitude);
+                        Pushpin pushpin = new Pushpin();
+                        pushpin.Location = new Microsoft.Maps.MapControl.Location(latitude, longitude);
 
-                        myMap.Children.Add(mainPushpin);
+                        myMap.Children.Add(pushpin);
                     }
                 }
             }
