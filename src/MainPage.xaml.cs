@@ -185,12 +185,10 @@ namespace pluginBingMap
                         break;
                     // "AerialWithRoad" is aerial imagery with labels switched on.
                     case "AerialWithRoad":
-                        AerialMode roadLabels = new AerialMode
+                        myMap.Mode = new AerialMode
                         {
                             Labels = true
                         };
-
-                        myMap.Mode = roadLabels;
                         break;
                     default:
                         break;
